@@ -191,7 +191,7 @@ public class infoBattle : MonoBehaviour
        {
            Battle activateBattle = null;
            int index = numberBattle;
-           if (listBattle != null && index <= listBattle.Length)
+           if (listBattle != null && index < listBattle.Length)
            {
                activateBattle = listBattle[index];
            }
@@ -543,7 +543,7 @@ public class infoBattle : MonoBehaviour
 				
 					case "Glazier":
 					int levelT1=LevelOnHoverSkillTurretButton(id);
-					string v11=levelT1<=1? "7%" : levelT1==2? "14%" : "21";
+					string v11=levelT1<=1? "7%" : levelT1==2? "14%" : "21%";
 					string v12=levelT1<=1? "5%" : levelT1==2? "10%" : "15%";
 					string v13=levelT1<=1? "-1" : levelT1==2? "-1.5" : "-2";
 					return new mTooltip.InfoWriteIn(333, 334, 340, v11, 342, v12, 341, v13);
@@ -629,7 +629,7 @@ public class infoBattle : MonoBehaviour
 					
 					case "Immolate":
 					int levelT15=LevelOnHoverSkillTurretButton(id);
-					string v40=levelT15<=1? "10/s" : levelT15==2? "20/s" : "30s";
+					string v40=levelT15<=1? "10/s" : levelT15==2? "20/s" : "30/s";
 					string v41=levelT15<=1? "4 s" : levelT15==2? "5 s" : "6 s";
 					return new mTooltip.InfoWriteIn(355,356,204,v40,270,v41,-1,string.Empty);
 					
@@ -642,7 +642,7 @@ public class infoBattle : MonoBehaviour
 					case "Schrapnel":
 					int levelT17=LevelOnHoverSkillTurretButton(id);
 					string v44=levelT17<=1? "1" : levelT17==2? "2" : "4";
-					return new mTooltip.InfoWriteIn(359,358,204,"20-40",368,v44,-1,string.Empty);
+					return new mTooltip.InfoWriteIn(359,360,204,"20-40",368,v44,-1,string.Empty);
 				}
 				break;
 			// Dragon passive tooltips depend on the dragon chosen in the teleport menu. A dragon
@@ -769,12 +769,12 @@ public class infoBattle : MonoBehaviour
                mCollections.GetArtefact(typeId);
                // Each drop gets its own id, so the auto-close started here only closes the panel
                // if no newer drop has opened it since.
+               idPanelCollections++;
                use.StartCoroutine(use.closePanelCollections(idPanelCollections));
                if (pos != Vector3.zero)
                {
                    AwardsShow.use.GetShortBonus("Collections_main_win", pos);
                }
-               idPanelCollections++;
                if (Battle.isPlay)
                {
                    // Any half-placed skill or turret is dropped so the artefact panel does not
@@ -1664,8 +1664,8 @@ public class infoBattle : MonoBehaviour
            effectShakeRun = false;
        }
 	    /// <summary>
-	    /// Formats elapsed seconds as hh:mm:ss and stores whole seconds and minutes. 125 s shows
-	    /// 00:02:05. Minutes are total minutes, not minutes within the hour.
+	    /// Formats elapsed seconds as hh:mm:ss and stores whole seconds and minutes. 3900 s shows
+	    /// 01:05:00. playedMinutes keeps the total minutes, not minutes within the hour.
 	    /// </summary>
 	    public static float timeShow
        {
@@ -1674,13 +1674,13 @@ public class infoBattle : MonoBehaviour
                int value2 = Mathf.FloorToInt(value);
                playedSeconds = value2;
                int t3 = value2 / 3600;
-               int t2 = value2 / 60;
+               int t2 = value2 / 60 % 60;
                int t1 = value2 % 60;
                string first = t3 > 9 ? t3 + "" : "0" + t3;
                string second = t2 > 9 ? t2 + "" : "0" + t2;
                string third = t1 > 9 ? t1 + "" : "0" + t1;
 
-               playedMinutes = t2;
+               playedMinutes = value2 / 60;
 			   GUIBattle.use.txtTime.text= first+ ":"+second+":"+third;
            }
        }

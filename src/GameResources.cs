@@ -1,0 +1,8 @@
+public enum GameResources
+{
+    HealingSalve,
+    Ammunition,
+    FireballScroll,
+    EnergyPoition,
+    Apples
+}

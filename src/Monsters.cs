@@ -1,0 +1,8 @@
+public enum Monsters
+{
+    Spider,
+    PoisonSpider,
+    EvilGenius,
+    EvilWizard,
+    AntiMage
+}

@@ -1,0 +1,8 @@
+public enum TypeImpactInBattle
+{
+    Physical,
+    Magic,
+    Fire,
+    Ice,
+    Poison
+}

@@ -1,0 +1,5 @@
+public enum listCursor
+{
+    Main,
+    NoCast
+}

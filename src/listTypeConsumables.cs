@@ -1,0 +1,6 @@
+public enum listTypeConsumables
+{
+    None,
+    ElementslScroll,
+    FireballScroll
+}
