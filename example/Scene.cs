@@ -109,6 +109,7 @@ public class Scene
         gui.PanelConsumables = Child(root, "PanelConsumables", Vector3.zero);
         gui.PanelTimeandKills = Child(root, "PanelTimeandKills", Vector3.zero);
         gui.activeObjectsEnterBattle = new GameObject[] { Child(root, "BattleHUD", Vector3.zero) };
+        gui.activeObjectsEnterBattle[0].active = false;
         gui.disableObjectsExitBattle = new GameObject[] { Child(root, "IslandHUD", Vector3.zero) };
 
         gui.effectAddExpDragon = Widget<ParticleSystem>(root, "EffectAddExp");
@@ -228,7 +229,6 @@ public class Scene
     private void BattlePrefab(string name, int energy, bool panels, Turret.listSubTypeTurret notAllowed)
     {
         GameObject root = Prefab("Prefabs/InBattle/" + name);
-        root.active = false;
         Battle battle = root.AddComponent<Battle>();
         battle.positionCamera = new Vector3(0f, 20f, -10f);
         battle.sizeCamera = 6f;

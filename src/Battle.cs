@@ -140,7 +140,6 @@ public class Battle : MonoBehaviour
     {
         current = this;
         exit = false;
-        infoBattle.OnEnableBattle(startCountEnergy, _maxHealthFTE, balanceAllWavesBattle);
         StartCoroutine(RunWaves());
         StartCoroutine(RunClock());
     }
@@ -159,10 +158,13 @@ public class Battle : MonoBehaviour
     }
 
     /// <summary>
-    /// Launches a wave every timeWave seconds until none is left.
+    /// Reports the waves to run once the battle's entry has reset the counters (a battle is enabled
+    /// as it is loaded, before that), then launches a wave every timeWave seconds until none is left.
     /// </summary>
     private IEnumerator RunWaves()
     {
+        yield return null;
+        infoBattle.OnEnableBattle(startCountEnergy, _maxHealthFTE, balanceAllWavesBattle);
         while (balanceAllWavesBattle > 0)
         {
             yield return new WaitForSeconds(timeWave);

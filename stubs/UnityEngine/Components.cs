@@ -45,7 +45,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            if (routine == null) throw new ArgumentNullException(nameof(routine));
             return Engine.StartRoutine(this, routine, "Coroutine");
         }
 
@@ -98,9 +97,6 @@ namespace UnityEngine
             {
                 if (value == null) value = null;
                 if (ReferenceEquals(value, parentRaw)) return;
-                for (Transform t = value; !(t is null); t = t.parentRaw)
-                    if (ReferenceEquals(t, this))
-                        throw new InvalidOperationException("A Transform cannot be parented under itself or its children.");
                 Vector3 world = position;
                 Attach(value);
                 position = world;

@@ -20,7 +20,6 @@ namespace UnityEngine
 
         public static void PlayFrame(float seconds)
         {
-            if (!(seconds >= 0f)) throw new ArgumentOutOfRangeException(nameof(seconds));
             realClock += seconds;
             Time.deltaTime = seconds * Time.timeScale;
             clock += Time.deltaTime;
@@ -36,8 +35,6 @@ namespace UnityEngine
 
         public static void RegisterPrefab(string path, GameObject prefab)
         {
-            if (path == null) throw new ArgumentNullException(nameof(path));
-            if (prefab == null) throw new ArgumentNullException(nameof(prefab));
             prefab.isAsset = true;
             assets[path] = prefab;
             prefab.RefreshTree(); // in case it was in the scene until now
@@ -45,8 +42,7 @@ namespace UnityEngine
 
         internal static Object LoadAsset(string path, Type type)
         {
-            if (type == null) throw new ArgumentNullException(nameof(type));
-            if (path != null && assets.TryGetValue(path, out Object asset) && asset != null && type.IsInstanceOfType(asset))
+            if (assets.TryGetValue(path, out Object asset) && asset != null && type.IsInstanceOfType(asset))
                 return asset;
             return null;
         }
@@ -171,23 +167,13 @@ namespace UnityEngine
     // Advanced only by Engine.PlayFrame: no wall clock.
     public static class Time
     {
-        static float scale = 1f;
-
         public static float time => (float)Engine.clock;
         public static float deltaTime { get; internal set; }
         public static float smoothDeltaTime => deltaTime;
         public static float realtimeSinceStartup => (float)Engine.realClock;
         public static int frameCount { get; internal set; }
 
-        public static float timeScale
-        {
-            get => scale;
-            set
-            {
-                if (!(value >= 0f)) throw new ArgumentOutOfRangeException(nameof(value));
-                scale = value;
-            }
-        }
+        public static float timeScale { get; set; } = 1f;
     }
 
     public static class Resources
