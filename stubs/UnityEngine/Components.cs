@@ -79,16 +79,6 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles { get; set; }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (!(t.parentRaw is null)) t = t.parentRaw;
-                return t;
-            }
-        }
-
         // Keeps the world position. A destroyed parent counts as none.
         public Transform parent
         {
@@ -128,18 +118,8 @@ namespace UnityEngine
         public int particleCount { get; private set; }
         public bool isPlaying { get; private set; }
 
-        public void Emit(int count)
-        {
-            if (count > 0) particleCount += count;
-        }
+        public void Emit(int count) => particleCount += count;
 
-        public void Play(bool withChildren)
-        {
-            isPlaying = true;
-            if (!withChildren || go is null) return;
-            foreach (GameObject child in go.Tree())
-                foreach (Component c in child.components)
-                    if (c is ParticleSystem ps) ps.isPlaying = true;
-        }
+        public void Play(bool withChildren) => isPlaying = true;
     }
 }
