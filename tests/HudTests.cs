@@ -202,6 +202,20 @@ public class HudTests : BattleTest
     }
 
     [Fact]
+    public void TurretSkillTooltipsShowTheirThirdTier()
+    {
+        Enter(1);
+        Turret turret = PlaceLookout();
+        turret.levelSkill.Glazier = turret.levelSkill.Immolate = 2;
+        Turret.selected = turret;
+        infoBattle.initPanelTurret(0, 0, Turret.listTurret.Lookout, Turret.listSubTypeTurret.FreezeDart);
+        Assert.Equal("21%", infoBattle.GetInfoToolTip(mTooltip.typeMain.TurretSkillUpgrade, "Glazier").value1);
+        infoBattle.initPanelTurret(0, 0, Turret.listTurret.Cannon, Turret.listSubTypeTurret.SiegerSuper);
+        Assert.Equal("30/s", infoBattle.GetInfoToolTip(mTooltip.typeMain.TurretSkillUpgrade, "Immolate").value1);
+        Assert.Equal(360, infoBattle.GetInfoToolTip(mTooltip.typeMain.TurretSkillUpgrade, "Schrapnel").idText);
+    }
+
+    [Fact]
     public void PassiveSkillTooltipFollowsTheDragonAndItsSkillLevel()
     {
         var expected = new[] { (typeDragon.Hunter, 259, "100"), (typeDragon.Boulder, 524, "30"), (typeDragon.Lightning, 526, "150") };
