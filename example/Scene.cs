@@ -18,6 +18,8 @@ public class Scene
     /// </summary>
     public readonly List<GameObject> roots = new List<GameObject>();
 
+    private ShadowFon shadowFon;
+
     public static Scene Build()
     {
         Scene scene = new Scene();
@@ -54,7 +56,8 @@ public class Scene
 
         GameObject shadow = Root("ShadowFon");
         fade = Widget<UISprite>(shadow, "Overlay");
-        shadow.AddComponent<ShadowFon>().overlay = fade;
+        shadowFon = shadow.AddComponent<ShadowFon>();
+        shadowFon.overlay = fade;
 
         GameObject ares = Root("AresSpeak");
         adviser = Widget<UILabel>(ares, "Message");
@@ -135,7 +138,7 @@ public class Scene
     {
         GameObject root = Root("infoBattle");
         controller = root.AddComponent<infoBattle>();
-        Inspector("Shadow", roots.Find(r => r.name == "ShadowFon").GetComponent<ShadowFon>());
+        Inspector("Shadow", shadowFon);
         Inspector("listBattle", new Battle[18]);
 
         int[] costs = { 100, 120, 150, 150, 200, 200, 130, 160, 200, 200, 260, 260, 150, 180, 230, 230, 280, 280 };
