@@ -39,7 +39,10 @@ public class Battle : MonoBehaviour
     public static bool TurretsInput = true;
     public static Transform draggableSkillTrans;
     public static readonly List<UnitEnemy> monsters = new List<UnitEnemy>();
-    public static readonly List<TurretUnit> allies = new List<TurretUnit>();
+    /// <summary>
+    /// The allied units, kept by each TurretUnit while it is enabled.
+    /// </summary>
+    public static TurretUnit[] mans = new TurretUnit[0];
     private static readonly List<GameObject> leftovers = new List<GameObject>();
 
     public Vector3 positionCamera;
@@ -81,7 +84,6 @@ public class Battle : MonoBehaviour
     public static bool isPlay { get { return current && !exit; } }
     public static bool finish { get { return !isPlay; } }
     public static int maxHealthFTE { get { return current ? current._maxHealthFTE : 0; } }
-    public static TurretUnit[] mans { get { return allies.ToArray(); } }
 
     /// <summary>
     /// A leftover of the battle, such as a firework, to be destroyed with it.
@@ -243,6 +245,6 @@ public class Battle : MonoBehaviour
 
     public static TurretUnit[] FindAllTurretUnit(Vector3 pos, float radius)
     {
-        return allies.FindAll(u => Vector3.Distance(pos, u.transform.position) <= radius).ToArray();
+        return Array.FindAll(mans, u => Vector3.Distance(pos, u.transform.position) <= radius);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using UnityEngine;
 
@@ -37,12 +38,13 @@ public class TurretUnit : MonoBehaviour
 
     void OnEnable()
     {
-        Battle.allies.Add(this);
+        Array.Resize(ref Battle.mans, Battle.mans.Length + 1);
+        Battle.mans[Battle.mans.Length - 1] = this;
     }
 
     void OnDisable()
     {
-        Battle.allies.Remove(this);
+        Battle.mans = Array.FindAll(Battle.mans, u => u != this);
     }
 
     public void Damage(float damage, TypeImpactInBattle impact)
@@ -67,7 +69,7 @@ public class TurretUnit : MonoBehaviour
         while (t < time)
         {
             yield return null;
-            float step = System.Math.Min(Time.deltaTime, time - t);
+            float step = Math.Min(Time.deltaTime, time - t);
             t += step;
             health += addhealth * step / time;
             armor += addarmor * step / time;
