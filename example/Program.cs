@@ -22,6 +22,8 @@ public static class Program
         infoBattle.InputDownSelectTurret((int)Turret.listTurret.Lookout);
         Show("Lookout picked up (cost " + infoBattle.CostTurret(Turret.listTurret.Lookout) + ")");
         Turret lookout = Turret.selected;
+        mControl.pointerPosition = new Vector3(-3f, 0f, 0f);
+        Play(1.1f);
         Battle.current.PlaceTurret(0);
         Play(0.5f);
         Show("Lookout placed");

@@ -222,7 +222,7 @@ public class Scene
         BattlePrefab("Battle1", 500, true, Turret.listSubTypeTurret.Catcher);
         BattlePrefab("HardBattle1", 400, true, Turret.listSubTypeTurret.Catcher);
         BattlePrefab("VeryHardBattle1", 300, true, Turret.listSubTypeTurret.Catcher);
-        BattlePrefab("Battle2", 500, false, Turret.listSubTypeTurret.Cannon);
+        BattlePrefab("Battle2", 120, false, Turret.listSubTypeTurret.Cannon);
     }
 
     /// <summary>

@@ -177,7 +177,8 @@ public class Battle : MonoBehaviour
     }
 
     /// <summary>
-    /// The battle's clock on the HUD, from the battle's start to its exit.
+    /// The battle's clock on the HUD, from the battle's start to its exit; the turret or skill
+    /// being placed follows the pointer on each of these frames.
     /// </summary>
     private IEnumerator RunClock()
     {
@@ -187,6 +188,7 @@ public class Battle : MonoBehaviour
             yield return null;
             played += Time.deltaTime;
             infoBattle.timeShow = played;
+            if (draggableSkillTrans) { ActiveDraggedUpdate(); }
         }
     }
 
@@ -197,11 +199,11 @@ public class Battle : MonoBehaviour
 
     /// <summary>
     /// A click on a free placement point while a turret is being placed puts it there and pays for
-    /// it.
+    /// it. The click that picked the turret up, before timeSetActive, is not one.
     /// </summary>
     public void PlaceTurret(int point)
     {
-        if (!infoBattle.turretSet || turrets[point])
+        if (!infoBattle.turretSet || turrets[point] || Time.realtimeSinceStartup < infoBattle.timeSetActive)
         {
             return;
         }

@@ -273,9 +273,6 @@ public class infoBattle : MonoBehaviour
 		   maxHealthPrincess = fromInfo._maxHealthFTE;
 		   timeShow = 0;
 		   int _startEnergy = fromInfo.startCountEnergy;
-		   // Goes through the energy setter, so the energy text and turret buttons refresh right
-		   // away.
-		   energy = _startEnergy;
 		   
 		   showMessage_1 = false;
 		   
@@ -288,6 +285,9 @@ public class infoBattle : MonoBehaviour
 		   // Overwrites the consumable counters zeroed just above with owned resources plus battle
 		   // bonuses, then sets up every panel button.
 		   use.StartUpdateButtonsState(_startEnergy, fromInfo);
+		   // Goes through the energy setter after the buttons are set up, so the energy text
+		   // refreshes and only the buy buttons the energy covers stay on.
+		   energy = _startEnergy;
 		   use._resetIconsSkillDragon();
 		   // Starts at -1 because killMonsters increments before displaying, so the counter shows
 		   // 0.
@@ -891,7 +891,7 @@ public class infoBattle : MonoBehaviour
            if (!restart)
            {
                restart = true;
-               Battle.exit = true;
+               Battle.exit = breakCoroutine = true;
                // Unpausing first restores timeScale; otherwise the WaitForSeconds in _Restart
                // would never complete.
                isPause = false;
@@ -1029,7 +1029,7 @@ public class infoBattle : MonoBehaviour
            if (!Battle.finish)
            {
                sWin.Stopped = true;
-               Battle.exit = true;
+               Battle.exit = breakCoroutine = true;
                // Unpausing restores timeScale so the WaitForSeconds in the exit sequence can
                // elapse.
                isPause = false;
@@ -2019,7 +2019,7 @@ public class infoBattle : MonoBehaviour
                        timeSetActive = Time.realtimeSinceStartup + 1f;
                        skillSet = true;
                        accessSkill = true;
-                       indexchage = 5;
+                       indexchage = 6;
                    }
                    else
                    {
@@ -2042,7 +2042,7 @@ public class infoBattle : MonoBehaviour
                        timeSetActive = Time.realtimeSinceStartup + 1f;
                        skillSet = true;
                        accessSkill = true;
-                       indexchage = 5;
+                       indexchage = 6;
                    }
                    else
                    {

@@ -55,6 +55,7 @@ public class infoButtonStruct : MonoBehaviour
     public void InActive(bool _allowed, int _value)
     {
         allowed = _allowed;
+        isBlocked = !_allowed;
         value = _value;
         myOtherIcon.enabled = !_allowed;
         Active(_allowed);

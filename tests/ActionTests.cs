@@ -17,14 +17,6 @@ public class ActionTests : BattleTest
 
     static float X(int radial) => Radial(radial).transform.localPosition.x;
 
-    static Turret Place(Turret.listTurret type, int point)
-    {
-        infoBattle.InputDownSelectTurret((int)type);
-        Turret turret = Turret.selected;
-        Battle.current.PlaceTurret(point);
-        return turret;
-    }
-
     static void Upgrade(Turret turret, int times)
     {
         for (int i = 0; i < times; i++)
@@ -60,9 +52,18 @@ public class ActionTests : BattleTest
     }
 
     [Fact]
-    public void ConsumableSetRefusedWhileCoolingDownOrOutOfStock()
+    public void ConsumableSetRefusedWhenNotAllowedCoolingDownOrOutOfStock()
     {
+        Battle battle = ((GameObject)Resources.Load("Prefabs/InBattle/Battle1", typeof(GameObject))).GetComponent<Battle>();
+        battle.allowedActiveElements[(int)infoBattle.listActiveElements.EnergyPotion].allowed = false;
         Enter(1);
+        infoBattle.ConsumableSet(15);
+        infoBattle.AddCountConsumable(11, 1);
+        Assert.Equal(NotAvailable, scene.adviser.text);
+        Assert.False(Button(11).myCol.enabled);
+        Assert.Equal(4, Button(11).value);
+
+        scene.adviser.text = "";
         infoBattle.ConsumableSet(14);
         infoBattle.ConsumableSet(14);
         Assert.Equal(NotAvailable, scene.adviser.text);
@@ -211,6 +212,13 @@ public class ActionTests : BattleTest
         Assert.True(Battle.current.showPoints);
         Assert.False(Battle.TurretsInput);
         Battle.current.PlaceTurret(0);
+        Assert.Equal("500", gui.textEnergy.text);
+
+        Turret pillar = Turret.selected;
+        mControl.pointerPosition = new Vector3(5f, 0f, 2f);
+        Play(1.1f);
+        Assert.Equal(mControl.pointerPosition + infoBattle.offset, pillar.transform.position);
+        Battle.current.PlaceTurret(0);
         Assert.Equal("370", gui.textEnergy.text);
     }
 
@@ -283,8 +291,8 @@ public class ActionTests : BattleTest
         Enter(1);
         var skills = new[]
         {
-            (11, listSkillsDragon.FrostMine, 0, 5), (12, listSkillsDragon.SummonHunterMinion, 1, 6), (25, listSkillsDragon.RockToss, 46, 5),
-            (27, listSkillsDragon.Vortex, 48, 5), (28, listSkillsDragon.Decay, 50, 6)
+            (11, listSkillsDragon.FrostMine, 0, 5), (12, listSkillsDragon.SummonHunterMinion, 1, 6), (25, listSkillsDragon.RockToss, 46, 6),
+            (27, listSkillsDragon.Vortex, 48, 6), (28, listSkillsDragon.Decay, 50, 6)
         };
         foreach ((int button, listSkillsDragon skill, int marker, int lit) in skills)
         {
@@ -295,6 +303,9 @@ public class ActionTests : BattleTest
             Assert.Equal(Slot, Button(11 - lit).myBack.spriteName);
             Assert.True(sWin.panelExit);
         }
+        mControl.pointerPosition = new Vector3(-1f, 0f, 4f);
+        Play(0.1f);
+        Assert.Equal(mControl.pointerPosition + infoBattle.offset, Battle.draggableSkillTrans.position);
     }
 
     [Fact]

@@ -32,6 +32,24 @@ public abstract class BattleTest : IDisposable
         Play(2f);
     }
 
+    protected static bool[] BuyButtonsEnabled()
+    {
+        infoButtonStruct[] b = gui.buttonsMainPanelBattle;
+        return new[] { b[0].myCol.enabled, b[1].myCol.enabled, b[2].myCol.enabled };
+    }
+
+    /// <summary>
+    /// Picks the turret up, plays past the guard on the click that picked it up, and places it.
+    /// </summary>
+    protected static Turret Place(Turret.listTurret type, int point)
+    {
+        infoBattle.InputDownSelectTurret((int)type);
+        Turret turret = Turret.selected;
+        Play(1.1f);
+        Battle.current.PlaceTurret(point);
+        return turret;
+    }
+
     public void Dispose()
     {
         // Also switches boost off and puts the time scale back.

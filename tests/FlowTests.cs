@@ -86,6 +86,10 @@ public class FlowTests : BattleTest
         Assert.True(infoBattle.isAccessLookout);
         Assert.False(infoBattle.isAccessCannon);
         Assert.True(gui.buttonsMainPanelBattle[2].myOtherIcon.enabled);
+        // 120 start energy covers the Lookout alone; the Cannon stays locked whatever the energy.
+        Assert.Equal(new[] { true, false, false }, BuyButtonsEnabled());
+        infoBattle.energy = 700;
+        Assert.Equal(new[] { true, true, false }, BuyButtonsEnabled());
     }
 
     [Fact]
@@ -271,6 +275,10 @@ public class FlowTests : BattleTest
         infoBattle.Energy(-200);
         infoBattle.damageFTE = 5;
         Play(10f);
+        // The potion's ticks and the salve's cooldown end with the battle they were used in.
+        infoBattle.ConsumableSet(15);
+        infoBattle.ConsumableSet(14);
+        Play(1f);
         infoBattle.isPause = true;
         infoBattle.Restart();
         Assert.Equal(1f, Time.timeScale);
@@ -282,8 +290,10 @@ public class FlowTests : BattleTest
         Assert.Equal(0f, scene.fade.alpha);
         Assert.True(Battle.current == battle && Battle.isPlay);
         Assert.Equal(new[] { "500", "0", "5", "20" }, Hud());
+        Assert.False(gui.buttonsMainPanelBattle[9].myFill.enabled);
         Play(9f);
         Assert.Equal("1", gui.countBalanceWave.text);
+        Assert.Equal("500", gui.textEnergy.text);
     }
 
     [Fact]

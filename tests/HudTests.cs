@@ -4,20 +4,6 @@ using Xunit;
 
 public class HudTests : BattleTest
 {
-    private static Turret PlaceLookout()
-    {
-        infoBattle.InputDownSelectTurret((int)Turret.listTurret.Lookout);
-        Turret lookout = Turret.selected;
-        Battle.current.PlaceTurret(0);
-        return lookout;
-    }
-
-    private static bool[] BuyButtonsEnabled()
-    {
-        infoButtonStruct[] b = gui.buttonsMainPanelBattle;
-        return new[] { b[0].myCol.enabled, b[1].myCol.enabled, b[2].myCol.enabled };
-    }
-
     private static void TrackClonesOf(params string[] prefabs)
     {
         Spawned.live.Clear();
@@ -83,7 +69,7 @@ public class HudTests : BattleTest
     public void TheOpenRadialMenuButtonsFollowTheEnergy()
     {
         Enter(1);
-        PlaceLookout().OnClick();
+        Place(Turret.listTurret.Lookout, 0).OnClick();
         infoBattle.energy = 119;
         Assert.False(gui.buttonRadialMenu[3].myCol.enabled);
         infoBattle.energy = 120;
@@ -187,7 +173,7 @@ public class HudTests : BattleTest
     {
         Enter(1);
         infoBattle.energy = 1000;
-        Turret turret = PlaceLookout();
+        Turret turret = Place(Turret.listTurret.Lookout, 0);
         for (int i = 0; i < 2; i++)
         {
             turret.OnClick();
@@ -205,7 +191,7 @@ public class HudTests : BattleTest
     public void TurretSkillTooltipsShowTheirThirdTier()
     {
         Enter(1);
-        Turret turret = PlaceLookout();
+        Turret turret = Place(Turret.listTurret.Lookout, 0);
         turret.levelSkill.Glazier = turret.levelSkill.Immolate = 2;
         Turret.selected = turret;
         infoBattle.initPanelTurret(0, 0, Turret.listTurret.Lookout, Turret.listSubTypeTurret.FreezeDart);
