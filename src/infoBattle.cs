@@ -2553,7 +2553,7 @@ public class infoBattle : MonoBehaviour
                access = info.allowedActiveElements[(int)listActiveElements.HealthPotion].allowed;
                show = info.showActiveElements[(int)listActiveElements.HealthPotion].show;
                GUIBattle.use.buttonsMainPanelBattle[9].Show = show;
-               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 0 ? fromInfo.bonusconsumables[1].countadd : 0;
+               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 1 ? fromInfo.bonusconsumables[1].countadd : 0;
                countHealingSalve = Player.CountResource(GameResources.HealingSalve) + countadd;
                if (show)
                { GUIBattle.use.buttonsMainPanelBattle[9].InActive(access, countHealingSalve);}
@@ -2561,7 +2561,7 @@ public class infoBattle : MonoBehaviour
                access = info.allowedActiveElements[(int)listActiveElements.FireballScroll].allowed;
                show = info.showActiveElements[(int)listActiveElements.FireballScroll].show;
                GUIBattle.use.buttonsMainPanelBattle[10].Show = show;
-               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 0 ? fromInfo.bonusconsumables[2].countadd : 0;
+               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 2 ? fromInfo.bonusconsumables[2].countadd : 0;
                countFlameScroll = Player.CountResource(GameResources.FireballScroll) + countadd;
                if (show)
                { GUIBattle.use.buttonsMainPanelBattle[10].InActive(access, countFlameScroll);}
@@ -2569,7 +2569,7 @@ public class infoBattle : MonoBehaviour
                access = info.allowedActiveElements[(int)listActiveElements.EnergyPotion].allowed;
                show = info.showActiveElements[(int)listActiveElements.EnergyPotion].show;
                GUIBattle.use.buttonsMainPanelBattle[11].Show = show;
-               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 0 ? fromInfo.bonusconsumables[3].countadd : 0;
+               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 3 ? fromInfo.bonusconsumables[3].countadd : 0;
                countEnergyPotion = Player.CountResource(GameResources.EnergyPoition) + countadd;
                if (show)
                { GUIBattle.use.buttonsMainPanelBattle[11].InActive(access, countEnergyPotion);}
@@ -2577,7 +2577,7 @@ public class infoBattle : MonoBehaviour
                access = info.allowedActiveElements[(int)listActiveElements.ElementalScroll].allowed;
                show = info.showActiveElements[(int)listActiveElements.ElementalScroll].show;
                GUIBattle.use.buttonsMainPanelBattle[12].Show = show;
-               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 0 ? fromInfo.bonusconsumables[4].countadd : 0;
+               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 4 ? fromInfo.bonusconsumables[4].countadd : 0;
                countSpellBook = Player.CountResource(GameResources.Apples) + countadd;
                if (show)
                { GUIBattle.use.buttonsMainPanelBattle[12].InActive(access, countSpellBook);}

@@ -43,6 +43,11 @@ public class FlowTests : BattleTest
         Assert.Equal(new[] { "Bt_12", "50", "30", "Skill_Elemental" }, new[] { skill.myCol.name, skill.value.ToString(), skill.myText.text, skill.myIcon.spriteName });
         Assert.True(gui.PanelActiveSkillDragon.active && gui.PanelSelectTurret.active && gui.PanelConsumables.active);
         Assert.False(gui.disableObjectsExitBattle[0].active);
+
+        Battle prefab = ((GameObject)Resources.Load("Prefabs/InBattle/Battle1", typeof(GameObject))).GetComponent<Battle>();
+        Array.Resize(ref prefab.bonusconsumables, 2);
+        Enter(1);
+        Assert.Equal(new[] { 4, 3, 2, 2, 1 }, Array.ConvertAll(new[] { 8, 9, 10, 11, 12 }, i => gui.buttonsMainPanelBattle[i].value));
     }
 
     [Fact]
