@@ -2943,7 +2943,7 @@ public class infoBattle : MonoBehaviour
 	   /// </summary>
 	   private static Turret.listSubTypeTurret GetSubTypeTurret(string name)
        {
-           Turret.listSubTypeTurret typeEffect = (Turret.listSubTypeTurret)((int)System.Enum.Parse(typeof(Turret.listSubTypeTurret), name));
+           Turret.listSubTypeTurret typeEffect = (Turret.listSubTypeTurret)System.Enum.Parse(typeof(Turret.listSubTypeTurret), name);
            if (System.Enum.IsDefined(typeof(Turret.listSubTypeTurret), typeEffect))
            { return typeEffect; }
            else
@@ -2951,7 +2951,7 @@ public class infoBattle : MonoBehaviour
        }
        private static TurretUnit.listType GetSubTypeUnitTurret(string name)
        {
-           TurretUnit.listType typeEffect = (TurretUnit.listType)((int)System.Enum.Parse(typeof(TurretUnit.listType), name));
+           TurretUnit.listType typeEffect = (TurretUnit.listType)System.Enum.Parse(typeof(TurretUnit.listType), name);
            if (System.Enum.IsDefined(typeof(TurretUnit.listType), typeEffect))
            { return typeEffect; }
            else
@@ -3058,7 +3058,7 @@ public class infoBattle : MonoBehaviour
            get
            {
                var hide_pos = Hide_posButtonRadialMenu;
-               hide_pos.x -= UnityEngine.Random.Range(10, 500) * 1.0f;
+               hide_pos.x -= UnityEngine.Random.Range(10, 500);
                return hide_pos;
            }
        }
@@ -3193,7 +3193,7 @@ public class infoBattle : MonoBehaviour
 	    public static int CostTurret(Turret.listTurret typeTurret)
        {
            string _typeCost = typeTurret.ToString();
-           Turret.listSubTypeTurret typeEffect = (Turret.listSubTypeTurret)((int)System.Enum.Parse(typeof(Turret.listSubTypeTurret), _typeCost));
+           Turret.listSubTypeTurret typeEffect = (Turret.listSubTypeTurret)System.Enum.Parse(typeof(Turret.listSubTypeTurret), _typeCost);
            if (System.Enum.IsDefined(typeof(Turret.listSubTypeTurret), typeEffect))
            {
                int index = (int)typeEffect;
@@ -3228,7 +3228,7 @@ public class infoBattle : MonoBehaviour
            bool debug = true;
            if (info != null && !string.IsNullOrEmpty(info.name))
            {
-               TurretUnit.listType typeSetting = (TurretUnit.listType)((int)System.Enum.Parse(typeof(TurretUnit.listType), info.name));
+               TurretUnit.listType typeSetting = (TurretUnit.listType)System.Enum.Parse(typeof(TurretUnit.listType), info.name);
                if (System.Enum.IsDefined(typeof(TurretUnit.listType), typeSetting))
                {
                    debug = false;
@@ -3244,7 +3244,7 @@ public class infoBattle : MonoBehaviour
                    }
                    settingsUnitTurret[index] = info;
                    // Throws if nametypedamage is not a TypeImpactInBattle name.
-                   TypeImpactInBattle typeIndex = (TypeImpactInBattle)((int)System.Enum.Parse(typeof(TypeImpactInBattle), info.nametypedamage));
+                   TypeImpactInBattle typeIndex = (TypeImpactInBattle)System.Enum.Parse(typeof(TypeImpactInBattle), info.nametypedamage);
                    if (System.Enum.IsDefined(typeof(TypeImpactInBattle), typeIndex))
                    {
                        settingsUnitTurret[index].typedamage = typeIndex;
@@ -3266,7 +3266,7 @@ public class infoBattle : MonoBehaviour
            bool debug = true;
            if (info != null && !string.IsNullOrEmpty(info.name))
            {
-               Turret.listSubTypeTurret typeSetting = (Turret.listSubTypeTurret)((int)System.Enum.Parse(typeof(Turret.listSubTypeTurret), info.name));
+               Turret.listSubTypeTurret typeSetting = (Turret.listSubTypeTurret)System.Enum.Parse(typeof(Turret.listSubTypeTurret), info.name);
                if (System.Enum.IsDefined(typeof(Turret.listSubTypeTurret), typeSetting))
                {
                    debug = false;
