@@ -344,7 +344,7 @@ public class infoBattle : MonoBehaviour
                        // Set before starting the effect so later calls with count 0 do not start
                        // it again. ClearInfo clears it on the next battle.
                        playFinishEffect = true;
-                       infoBattle.PlayFinishEffect(Battle.current, 3.3f);
+                       PlayFinishEffect(Battle.current, 3.3f);
                    }
                }
            }	
@@ -2775,7 +2775,7 @@ public class infoBattle : MonoBehaviour
 	/// placement: left, right, then centre. Null without a selected turret or for subtypes without
 	/// skills.
 	/// </summary>
-	private infoBattle.infoSkillUpgrade[] infoUpgradeSkill(Turret.listTurret type, Turret.listSubTypeTurret subtype)
+	private infoSkillUpgrade[] infoUpgradeSkill(Turret.listTurret type, Turret.listSubTypeTurret subtype)
        {
            if (!Turret.selected)
            { return null; }
@@ -2789,33 +2789,33 @@ public class infoBattle : MonoBehaviour
                            // Stored levels are 0-based and capped at 2: cost is for the next
                            // level, and 0 once maxed, which hides the price and blocks purchase.
                            int cost = currentLevelFreezeShooter < 2 ? skillsTurret.shooterThomsWave.cost[currentLevelFreezeShooter + 1] : 0;
-                           return new infoBattle.infoSkillUpgrade[1] { new infoBattle.infoSkillUpgrade(currentLevelFreezeShooter + 1, 3, 1, cost, "ThomsWave", "Radial_menu_BAS_SKIL_Ice_Thorns") };
+                           return new infoSkillUpgrade[1] { new infoSkillUpgrade(currentLevelFreezeShooter + 1, 3, 1, cost, "ThomsWave", "Radial_menu_BAS_SKIL_Ice_Thorns") };
                        case Turret.listSubTypeTurret.FreezeDart:
                            int currentLevelFreezeDart1 = Turret.selected.levelSkill.IceThomsWave;
                            int cost2 = currentLevelFreezeDart1 < 2 ? skillsTurret.shooterThomsWave.cost[currentLevelFreezeDart1 + 1] : 0;
-                           infoBattle.infoSkillUpgrade upLevel0 = new infoBattle.infoSkillUpgrade(currentLevelFreezeDart1 + 1, 3, 1, cost2, "ThomsWave", "Radial_menu_BAS_SKIL_Ice_Thorns");
+                           infoSkillUpgrade upLevel0 = new infoSkillUpgrade(currentLevelFreezeDart1 + 1, 3, 1, cost2, "ThomsWave", "Radial_menu_BAS_SKIL_Ice_Thorns");
                            int currentLevelFreezeDart2 = Turret.selected.levelSkill.Glazier;
                            cost2 = currentLevelFreezeDart2 < 2 ? skillsTurret.dartGlazier.cost[currentLevelFreezeDart2 + 1] : 0;
-                           infoBattle.infoSkillUpgrade upLevel1 = new infoBattle.infoSkillUpgrade(currentLevelFreezeDart2 + 1, 3, 2, cost2, "Glazier", "Radial_menu_BAS_SKIL_Glazier");
+                           infoSkillUpgrade upLevel1 = new infoSkillUpgrade(currentLevelFreezeDart2 + 1, 3, 2, cost2, "Glazier", "Radial_menu_BAS_SKIL_Glazier");
                            int currentLevelFreezeDart3 = Turret.selected.levelSkill.ZeroCold;
                            cost2 = currentLevelFreezeDart3 < 2 ? skillsTurret.dartZeroCold.cost[currentLevelFreezeDart3 + 1] : 0;
-                           infoBattle.infoSkillUpgrade upLevel2 = new infoBattle.infoSkillUpgrade(currentLevelFreezeDart3 + 1, 3, 3, cost2, "ZeroCold", "Radial_menu_BAS_SKIL_Zero_Cold");
-                           return new infoBattle.infoSkillUpgrade[3] { upLevel2, upLevel0, upLevel1 };
+                           infoSkillUpgrade upLevel2 = new infoSkillUpgrade(currentLevelFreezeDart3 + 1, 3, 3, cost2, "ZeroCold", "Radial_menu_BAS_SKIL_Zero_Cold");
+                           return new infoSkillUpgrade[3] { upLevel2, upLevel0, upLevel1 };
                        case Turret.listSubTypeTurret.Catcher:
                            int currentLevelCatcher = Turret.selected.levelSkill.Poison;
                            int cost3 = currentLevelCatcher < 2 ? skillsTurret.catcherPoison.cost[currentLevelCatcher + 1] : 0;
-                           return new infoBattle.infoSkillUpgrade[1] { new infoBattle.infoSkillUpgrade(currentLevelCatcher + 1, 3, 4, cost3, "Poison", "Radial_menu_BAS_SKIL_Poison") };
+                           return new infoSkillUpgrade[1] { new infoSkillUpgrade(currentLevelCatcher + 1, 3, 4, cost3, "Poison", "Radial_menu_BAS_SKIL_Poison") };
                        case Turret.listSubTypeTurret.CatcherSuper:
                            int currentLevelCatcher2 = Turret.selected.levelSkill.Poison;
                            int cost4 = currentLevelCatcher2 < 2 ? skillsTurret.catcherPoison.cost[currentLevelCatcher2 + 1] : 0;
-                           infoBattle.infoSkillUpgrade poison = new infoBattle.infoSkillUpgrade(currentLevelCatcher2 + 1, 3, 4, cost4, "Poison", "Radial_menu_BAS_SKIL_Poison");
+                           infoSkillUpgrade poison = new infoSkillUpgrade(currentLevelCatcher2 + 1, 3, 4, cost4, "Poison", "Radial_menu_BAS_SKIL_Poison");
                            int currentLevelCatcher1 = Turret.selected.levelSkill.SleepyHollow;
                            cost4 = currentLevelCatcher1 < 2 ? skillsTurret.catcherSleepyHollow.cost[currentLevelCatcher1 + 1] : 0;
-                           infoBattle.infoSkillUpgrade sleep = new infoBattle.infoSkillUpgrade(currentLevelCatcher1 + 1, 3, 5, cost4, "SleepyHollow", "Radial_menu_BAS_SKIL_Sleep");
+                           infoSkillUpgrade sleep = new infoSkillUpgrade(currentLevelCatcher1 + 1, 3, 5, cost4, "SleepyHollow", "Radial_menu_BAS_SKIL_Sleep");
                            int currentLevelCatcher3 = Turret.selected.levelSkill.Trapper;
                            cost4 = currentLevelCatcher3 < 2 ? skillsTurret.catcherTrapper.cost[currentLevelCatcher3 + 1] : 0;
-                           infoBattle.infoSkillUpgrade trapper = new infoBattle.infoSkillUpgrade(currentLevelCatcher3 + 1, 3, 6, cost4, "Trapper", "Radial_menu_BAS_SKIL_Net");
-                           return new infoBattle.infoSkillUpgrade[3] { trapper, poison, sleep };
+                           infoSkillUpgrade trapper = new infoSkillUpgrade(currentLevelCatcher3 + 1, 3, 6, cost4, "Trapper", "Radial_menu_BAS_SKIL_Net");
+                           return new infoSkillUpgrade[3] { trapper, poison, sleep };
                    }
                    break;
                case Turret.listTurret.ArcanePillar:
@@ -2824,33 +2824,33 @@ public class infoBattle : MonoBehaviour
                        case Turret.listSubTypeTurret.Captain:
                            int currentLevelCaptain = Turret.selected.levelSkill.WarCry;
                            int cost = currentLevelCaptain < 2 ? skillsTurret.captainWarCry.cost[currentLevelCaptain + 1] : 0;
-                           return new infoBattle.infoSkillUpgrade[1] { new infoBattle.infoSkillUpgrade(currentLevelCaptain + 1, 3, 7, cost, "WarCry", "Radial_menu_ARC_SKIL_WarCry") };
+                           return new infoSkillUpgrade[1] { new infoSkillUpgrade(currentLevelCaptain + 1, 3, 7, cost, "WarCry", "Radial_menu_ARC_SKIL_WarCry") };
                        case Turret.listSubTypeTurret.Commander:
                            int currentLevelCommander1 = Turret.selected.levelSkill.WarCry;
                            int cost2 = currentLevelCommander1 < 2 ? skillsTurret.captainWarCry.cost[currentLevelCommander1 + 1] : 0;
-                           infoBattle.infoSkillUpgrade upLevel0 = new infoBattle.infoSkillUpgrade(currentLevelCommander1 + 1, 3, 7, cost2, "WarCry", "Radial_menu_ARC_SKIL_WarCry");
+                           infoSkillUpgrade upLevel0 = new infoSkillUpgrade(currentLevelCommander1 + 1, 3, 7, cost2, "WarCry", "Radial_menu_ARC_SKIL_WarCry");
                            int currentLevelCommander2 = Turret.selected.levelSkill.SixthSense;
                            cost2 = currentLevelCommander2 < 2 ? skillsTurret.commanderSixthSense.cost[currentLevelCommander2 + 1] : 0;
-                           infoBattle.infoSkillUpgrade upLevel1 = new infoBattle.infoSkillUpgrade(currentLevelCommander2 + 1, 3, 8, cost2, "SixthSense", "Radial_menu_ARC_SKIL_6thSense");
+                           infoSkillUpgrade upLevel1 = new infoSkillUpgrade(currentLevelCommander2 + 1, 3, 8, cost2, "SixthSense", "Radial_menu_ARC_SKIL_6thSense");
                            int currentLevelCommander3 = Turret.selected.levelSkill.Slam;
                            cost2 = currentLevelCommander3 < 2 ? skillsTurret.commanderSlam.cost[currentLevelCommander3 + 1] : 0;
-                           infoBattle.infoSkillUpgrade upLevel2 = new infoBattle.infoSkillUpgrade(currentLevelCommander3 + 1, 3, 9, cost2, "Slam", "Radial_menu_ARC_SKIL_Slam");
-                           return new infoBattle.infoSkillUpgrade[3] { upLevel2, upLevel0, upLevel1 };
+                           infoSkillUpgrade upLevel2 = new infoSkillUpgrade(currentLevelCommander3 + 1, 3, 9, cost2, "Slam", "Radial_menu_ARC_SKIL_Slam");
+                           return new infoSkillUpgrade[3] { upLevel2, upLevel0, upLevel1 };
                        case Turret.listSubTypeTurret.Golem:
                            int currentLevelGolem = Turret.selected.levelSkill.Vengeance;
                            int cost3 = currentLevelGolem < 2 ? skillsTurret.golemVengeance.cost[currentLevelGolem + 1] : 0;
-                           return new infoBattle.infoSkillUpgrade[1] { new infoBattle.infoSkillUpgrade(currentLevelGolem + 1, 3, 10, cost3, "Vengeance", "Radial_menu_ARC_SKIL_Vengeance") };
+                           return new infoSkillUpgrade[1] { new infoSkillUpgrade(currentLevelGolem + 1, 3, 10, cost3, "Vengeance", "Radial_menu_ARC_SKIL_Vengeance") };
                        case Turret.listSubTypeTurret.Golems:
                            int currentLevelGolems1 = Turret.selected.levelSkill.Vengeance;
                            int cost4 = currentLevelGolems1 < 2 ? skillsTurret.golemVengeance.cost[currentLevelGolems1 + 1] : 0;
-                           infoBattle.infoSkillUpgrade vengeance = new infoBattle.infoSkillUpgrade(currentLevelGolems1 + 1, 3, 10, cost4, "Vengeance", "Radial_menu_ARC_SKIL_Vengeance");
+                           infoSkillUpgrade vengeance = new infoSkillUpgrade(currentLevelGolems1 + 1, 3, 10, cost4, "Vengeance", "Radial_menu_ARC_SKIL_Vengeance");
                            int currentLevelGolems2 = Turret.selected.levelSkill.AdvancedReciept;
                            cost4 = currentLevelGolems2 < 2 ? skillsTurret.golemAdvancedReciept.cost[currentLevelGolems2 + 1] : 0;
-                           infoBattle.infoSkillUpgrade advReciept = new infoBattle.infoSkillUpgrade(currentLevelGolems2 + 1, 3, 11, cost4, "AdvancedReciept", "Radial_menu_ARC_SKIL_AdvReciept");
+                           infoSkillUpgrade advReciept = new infoSkillUpgrade(currentLevelGolems2 + 1, 3, 11, cost4, "AdvancedReciept", "Radial_menu_ARC_SKIL_AdvReciept");
                            int currentLevelGolems3 = Turret.selected.levelSkill.MechanizedAttack;
                            cost4 = currentLevelGolems3 < 2 ? skillsTurret.commanderMechanizedAttack.cost[currentLevelGolems3 + 1] : 0;
-                           infoBattle.infoSkillUpgrade blade = new infoBattle.infoSkillUpgrade(currentLevelGolems3 + 1, 3, 12, cost4, "MechanizedAttack", "Radial_menu_ARC_SKIL_Blade");
-                           return new infoBattle.infoSkillUpgrade[3] { blade, vengeance, advReciept };
+                           infoSkillUpgrade blade = new infoSkillUpgrade(currentLevelGolems3 + 1, 3, 12, cost4, "MechanizedAttack", "Radial_menu_ARC_SKIL_Blade");
+                           return new infoSkillUpgrade[3] { blade, vengeance, advReciept };
                    }
                    break;
                case Turret.listTurret.Cannon:
@@ -2859,33 +2859,33 @@ public class infoBattle : MonoBehaviour
                        case Turret.listSubTypeTurret.Rockets:
                            int currentLevelRockets = Turret.selected.levelSkill.TacticalCharge;
                            int cost = currentLevelRockets < 2 ? skillsTurret.rocketTacticalCharge.cost[currentLevelRockets + 1] : 0;
-                           return new infoBattle.infoSkillUpgrade[1] { new infoBattle.infoSkillUpgrade(currentLevelRockets + 1, 3, 13, cost, "TacticalCharge", "Radial_menu_CAN_SKIL_Missile") };
+                           return new infoSkillUpgrade[1] { new infoSkillUpgrade(currentLevelRockets + 1, 3, 13, cost, "TacticalCharge", "Radial_menu_CAN_SKIL_Missile") };
                        case Turret.listSubTypeTurret.RocketArtillery:
                            int currentLevelRocketArtillery1 = Turret.selected.levelSkill.TacticalCharge;
                            int cost2 = currentLevelRocketArtillery1 < 2 ? skillsTurret.rocketTacticalCharge.cost[currentLevelRocketArtillery1 + 1] : 0;
-                           infoBattle.infoSkillUpgrade upLevel0 = new infoBattle.infoSkillUpgrade(currentLevelRocketArtillery1 + 1, 3, 13, cost2, "TacticalCharge", "Radial_menu_CAN_SKIL_Missile");
+                           infoSkillUpgrade upLevel0 = new infoSkillUpgrade(currentLevelRocketArtillery1 + 1, 3, 13, cost2, "TacticalCharge", "Radial_menu_CAN_SKIL_Missile");
                            int currentLevelRocketArtillery2 = Turret.selected.levelSkill.Barrage;
                            cost2 = currentLevelRocketArtillery2 < 2 ? skillsTurret.rocketBarrage.cost[currentLevelRocketArtillery2 + 1] : 0;
-                           infoBattle.infoSkillUpgrade upLevel1 = new infoBattle.infoSkillUpgrade(currentLevelRocketArtillery2 + 1, 3, 14, cost2, "Barrage", "Radial_menu_CAN_SKIL_Barrage");
+                           infoSkillUpgrade upLevel1 = new infoSkillUpgrade(currentLevelRocketArtillery2 + 1, 3, 14, cost2, "Barrage", "Radial_menu_CAN_SKIL_Barrage");
                            int currentLevelRocketArtillery3 = Turret.selected.levelSkill.HalfLife;
                            cost2 = currentLevelRocketArtillery3 < 2 ? skillsTurret.rocketHalfLife.cost[currentLevelRocketArtillery3 + 1] : 0;
-                           infoBattle.infoSkillUpgrade upLevel2 = new infoBattle.infoSkillUpgrade(currentLevelRocketArtillery3 + 1, 3, 15, cost2, "HalfLife", "Radial_menu_CAN_SKIL_Decay");
-                           return new infoBattle.infoSkillUpgrade[3] { upLevel2, upLevel0, upLevel1 };
+                           infoSkillUpgrade upLevel2 = new infoSkillUpgrade(currentLevelRocketArtillery3 + 1, 3, 15, cost2, "HalfLife", "Radial_menu_CAN_SKIL_Decay");
+                           return new infoSkillUpgrade[3] { upLevel2, upLevel0, upLevel1 };
                        case Turret.listSubTypeTurret.Sieger:
                            int currentLevelSieger = Turret.selected.levelSkill.Immolate;
                            int cost3 = currentLevelSieger < 2 ? skillsTurret.siegerImmolate.cost[currentLevelSieger + 1] : 0;
-                           return new infoBattle.infoSkillUpgrade[1] { new infoBattle.infoSkillUpgrade(currentLevelSieger + 1, 3, 16, cost3, "Immolate", "Radial_menu_CAN_SKIL_Immolate") };
+                           return new infoSkillUpgrade[1] { new infoSkillUpgrade(currentLevelSieger + 1, 3, 16, cost3, "Immolate", "Radial_menu_CAN_SKIL_Immolate") };
                        case Turret.listSubTypeTurret.SiegerSuper:
                            int currentLevelSiegerSuper1 = Turret.selected.levelSkill.Immolate;
                            int cost4 = currentLevelSiegerSuper1 < 2 ? skillsTurret.siegerImmolate.cost[currentLevelSiegerSuper1 + 1] : 0;
-                           infoBattle.infoSkillUpgrade immolate = new infoBattle.infoSkillUpgrade(currentLevelSiegerSuper1 + 1, 3, 16, cost4, "Immolate", "Radial_menu_CAN_SKIL_Immolate");
+                           infoSkillUpgrade immolate = new infoSkillUpgrade(currentLevelSiegerSuper1 + 1, 3, 16, cost4, "Immolate", "Radial_menu_CAN_SKIL_Immolate");
                            int currentLevelSiegerSuper2 = Turret.selected.levelSkill.Catapult;
                            cost4 = currentLevelSiegerSuper2 < 2 ? skillsTurret.siegerCatapult.cost[currentLevelSiegerSuper2 + 1] : 0;
-                           infoBattle.infoSkillUpgrade catapult = new infoBattle.infoSkillUpgrade(currentLevelSiegerSuper2 + 1, 3, 17, cost4, "Catapult", "Radial_menu_CAN_SKIL_Catapult");
+                           infoSkillUpgrade catapult = new infoSkillUpgrade(currentLevelSiegerSuper2 + 1, 3, 17, cost4, "Catapult", "Radial_menu_CAN_SKIL_Catapult");
                            int currentLevelSiegerSuper3 = Turret.selected.levelSkill.Schrapnel;
                            cost4 = currentLevelSiegerSuper3 < 2 ? skillsTurret.siegerSchrapnel.cost[currentLevelSiegerSuper3 + 1] : 0;
-                           infoBattle.infoSkillUpgrade schrapnel = new infoBattle.infoSkillUpgrade(currentLevelSiegerSuper3 + 1, 3, 18, cost4, "Schrapnel", "Radial_menu_CAN_SKIL_Schrapnel");
-                           return new infoBattle.infoSkillUpgrade[3] { schrapnel, immolate, catapult };
+                           infoSkillUpgrade schrapnel = new infoSkillUpgrade(currentLevelSiegerSuper3 + 1, 3, 18, cost4, "Schrapnel", "Radial_menu_CAN_SKIL_Schrapnel");
+                           return new infoSkillUpgrade[3] { schrapnel, immolate, catapult };
                    }
                    break;
            }
@@ -2893,7 +2893,7 @@ public class infoBattle : MonoBehaviour
        }
 	   
 	   private static infoActiveObjectsSettings.Turret[] infoUpgradeTurrets = null;
-       private static infoBattle.infoSkillUpgrade[] infoUpgradeSkills = null;
+       private static infoSkillUpgrade[] infoUpgradeSkills = null;
 	   
 	     /// <summary>
 	     /// Looks up the display level of a hovered skill, with 1 when no menu is built or the id
