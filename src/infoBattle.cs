@@ -190,10 +190,9 @@ public class infoBattle : MonoBehaviour
 		void RunEnterToBattle(int numberBattle)
        {
            Battle activateBattle = null;
-           int index = numberBattle;
-           if (listBattle != null && index < listBattle.Length)
+           if (listBattle != null && numberBattle < listBattle.Length)
            {
-               activateBattle = listBattle[index];
+               activateBattle = listBattle[numberBattle];
            }
            StartCoroutine(_RunEnterToBattle(numberBattle,activateBattle));
        }
@@ -1730,8 +1729,7 @@ public class infoBattle : MonoBehaviour
            }
            if (Battle.current != null)
            {
-               bool showPoints = Battle.current.showPoints;
-               if (showPoints)
+               if (Battle.current.showPoints)
                {
                    Battle.current.showPoints = false;
                    Turret.typeInstant = Turret.listTurret.None;
@@ -1888,10 +1886,9 @@ public class infoBattle : MonoBehaviour
            }
            if (currentTurret != type)
            {
-               bool showPoints = Battle.current.showPoints;
                // At this point typeInstant differs from type, so this always turns the placement
                // points on.
-               Battle.current.showPoints = showPoints && Turret.typeInstant == type ? false : true;
+               Battle.current.showPoints = Battle.current.showPoints && Turret.typeInstant == type ? false : true;
                Turret.typeInstant = type;
 
                Battle.draggableSkillTrans = (Instantiate(instantTurret) as GameObject).transform;
@@ -1949,8 +1946,7 @@ public class infoBattle : MonoBehaviour
            }
            if (Battle.current != null)
            {
-               bool showPoints = Battle.current.showPoints;
-               if (showPoints)
+               if (Battle.current.showPoints)
                {
                    Battle.current.showPoints = false;
                    Turret.typeInstant = Turret.listTurret.None;
@@ -2107,8 +2103,7 @@ public class infoBattle : MonoBehaviour
 			   
                if (GUIBattle.use.buttonsMainPanelBattle[6].isAvailable)
 			   {
-			   var time2=GUIBattle.use.buttonsMainPanelBattle[6].timeCoolDown;
-               StartCoroutine(processFillIconShow(1f, 0f, time2,GUIBattle.use.buttonsMainPanelBattle[6],false));
+               StartCoroutine(processFillIconShow(1f, 0f, GUIBattle.use.buttonsMainPanelBattle[6].timeCoolDown,GUIBattle.use.buttonsMainPanelBattle[6],false));
 			   }
            }
 
@@ -2170,10 +2165,9 @@ public class infoBattle : MonoBehaviour
            get
            {
 		  
-               int[] dataout = null;
                float rand = UnityEngine.Random.Range(0f, 1f);
          
-			   dataout = new int[3] { 0, 10, 1 };
+			   int[] dataout = new int[3] { 0, 10, 1 };
                if (rand <= 0.15f)
                {
                    return dataout;
@@ -2431,10 +2425,8 @@ public class infoBattle : MonoBehaviour
 	      /// Sets up every battle panel button from the Battle's show and allow flags, then loads
 	      /// consumable stock as owned resources plus that battle's bonus.
 	      /// </summary>
-	      private void StartUpdateButtonsState(int currentEnergy, Battle fromInfo)
+	      private void StartUpdateButtonsState(int currentEnergy, Battle info)
        {
-           Battle info = fromInfo;
-
            bool access = info.allowedUpgradeTurret[(int)Turret.listSubTypeTurret.Lookout].allowed;
            bool show = info.showActiveElements[(int)listActiveElements.Lookout].show;
            GUIBattle.use.buttonsMainPanelBattle[0].Show = show;
@@ -2454,7 +2446,7 @@ public class infoBattle : MonoBehaviour
            if (show)
            {GUIBattle.use.buttonsMainPanelBattle[2].InActive(access, CostTurret(Turret.listTurret.Cannon));}
 
-           bool showSkill = fromInfo.isShowActiveSkillDragon;
+           bool showSkill = info.isShowActiveSkillDragon;
 
            // Only one dragon skill button exists; its name, icon, cost and cooldown are set for
            // the chosen dragon. The tooltip keys "Bt_12", "Bt_25" and "Bt_27" are set here.
@@ -2538,14 +2530,14 @@ public class infoBattle : MonoBehaviour
                    break;
            }
 
-           if (fromInfo.isShowPanelConsumables)
+           if (info.isShowPanelConsumables)
            {
                access = info.allowedActiveElements[(int)listActiveElements.SoulShots].allowed;
                show = info.showActiveElements[(int)listActiveElements.SoulShots].show;
                GUIBattle.use.buttonsMainPanelBattle[8].Show = show;
                // Ammunition always starts switched off; the player enables it with button 13.
                GUIBattle.use.buttonsMainPanelBattle[8].isActive = false;
-               int countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 0 ? fromInfo.bonusconsumables[0].countadd : 0;
+               int countadd = info.bonusconsumables != null && info.bonusconsumables.Length > 0 ? info.bonusconsumables[0].countadd : 0;
                countAmmunition = Player.CountResource(GameResources.Ammunition) + countadd;
                if (show)
                { GUIBattle.use.buttonsMainPanelBattle[8].InActive(access, countAmmunition);}
@@ -2553,7 +2545,7 @@ public class infoBattle : MonoBehaviour
                access = info.allowedActiveElements[(int)listActiveElements.HealthPotion].allowed;
                show = info.showActiveElements[(int)listActiveElements.HealthPotion].show;
                GUIBattle.use.buttonsMainPanelBattle[9].Show = show;
-               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 1 ? fromInfo.bonusconsumables[1].countadd : 0;
+               countadd = info.bonusconsumables != null && info.bonusconsumables.Length > 1 ? info.bonusconsumables[1].countadd : 0;
                countHealingSalve = Player.CountResource(GameResources.HealingSalve) + countadd;
                if (show)
                { GUIBattle.use.buttonsMainPanelBattle[9].InActive(access, countHealingSalve);}
@@ -2561,7 +2553,7 @@ public class infoBattle : MonoBehaviour
                access = info.allowedActiveElements[(int)listActiveElements.FireballScroll].allowed;
                show = info.showActiveElements[(int)listActiveElements.FireballScroll].show;
                GUIBattle.use.buttonsMainPanelBattle[10].Show = show;
-               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 2 ? fromInfo.bonusconsumables[2].countadd : 0;
+               countadd = info.bonusconsumables != null && info.bonusconsumables.Length > 2 ? info.bonusconsumables[2].countadd : 0;
                countFlameScroll = Player.CountResource(GameResources.FireballScroll) + countadd;
                if (show)
                { GUIBattle.use.buttonsMainPanelBattle[10].InActive(access, countFlameScroll);}
@@ -2569,7 +2561,7 @@ public class infoBattle : MonoBehaviour
                access = info.allowedActiveElements[(int)listActiveElements.EnergyPotion].allowed;
                show = info.showActiveElements[(int)listActiveElements.EnergyPotion].show;
                GUIBattle.use.buttonsMainPanelBattle[11].Show = show;
-               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 3 ? fromInfo.bonusconsumables[3].countadd : 0;
+               countadd = info.bonusconsumables != null && info.bonusconsumables.Length > 3 ? info.bonusconsumables[3].countadd : 0;
                countEnergyPotion = Player.CountResource(GameResources.EnergyPoition) + countadd;
                if (show)
                { GUIBattle.use.buttonsMainPanelBattle[11].InActive(access, countEnergyPotion);}
@@ -2577,7 +2569,7 @@ public class infoBattle : MonoBehaviour
                access = info.allowedActiveElements[(int)listActiveElements.ElementalScroll].allowed;
                show = info.showActiveElements[(int)listActiveElements.ElementalScroll].show;
                GUIBattle.use.buttonsMainPanelBattle[12].Show = show;
-               countadd = fromInfo.bonusconsumables != null && fromInfo.bonusconsumables.Length > 4 ? fromInfo.bonusconsumables[4].countadd : 0;
+               countadd = info.bonusconsumables != null && info.bonusconsumables.Length > 4 ? info.bonusconsumables[4].countadd : 0;
                countSpellBook = Player.CountResource(GameResources.Apples) + countadd;
                if (show)
                { GUIBattle.use.buttonsMainPanelBattle[12].InActive(access, countSpellBook);}
@@ -2602,25 +2594,24 @@ public class infoBattle : MonoBehaviour
            get { return blockedPanelBuyTurret; }
            set
            {
-               int currenergy = currentEnergy;
 			   
                if (!GUIBattle.use.buttonsMainPanelBattle[0].myOtherIcon.enabled)
                {
-                   GUIBattle.use.buttonsMainPanelBattle[0].Active(value && GUIBattle.use.buttonsMainPanelBattle[0].value <= currenergy ? true : false);
+                   GUIBattle.use.buttonsMainPanelBattle[0].Active(value && GUIBattle.use.buttonsMainPanelBattle[0].value <= currentEnergy ? true : false);
                    GUIBattle.use.buttonsMainPanelBattle[0].isBlocked = !value;
                    blockedPanelBuyTurret = !value;
                }
 
                if (!GUIBattle.use.buttonsMainPanelBattle[1].myOtherIcon.enabled)
                {
-                   GUIBattle.use.buttonsMainPanelBattle[1].Active(value && GUIBattle.use.buttonsMainPanelBattle[1].value <= currenergy ? true : false);
+                   GUIBattle.use.buttonsMainPanelBattle[1].Active(value && GUIBattle.use.buttonsMainPanelBattle[1].value <= currentEnergy ? true : false);
                    GUIBattle.use.buttonsMainPanelBattle[1].isBlocked = !value;
                    blockedPanelBuyTurret = !value;
                }
 
                if (!GUIBattle.use.buttonsMainPanelBattle[2].myOtherIcon.enabled)
                {
-                   GUIBattle.use.buttonsMainPanelBattle[2].Active(value && GUIBattle.use.buttonsMainPanelBattle[2].value <= currenergy ? true : false);
+                   GUIBattle.use.buttonsMainPanelBattle[2].Active(value && GUIBattle.use.buttonsMainPanelBattle[2].value <= currentEnergy ? true : false);
                    GUIBattle.use.buttonsMainPanelBattle[2].isBlocked = !value;
                    blockedPanelBuyTurret = !value;
                }
@@ -3069,10 +3060,8 @@ public class infoBattle : MonoBehaviour
        /// </summary>
        private void _initPanelTurret(int costTurret, int sellTurret, Turret.listTurret type, Turret.listSubTypeTurret subtypecurrent)
        {
-           infoUpgradeTurrets = null;
            infoUpgradeTurrets = infoUpgradeTurret(type, subtypecurrent);
 
-           infoUpgradeSkills = null;
            infoUpgradeSkills = infoUpgradeSkill(type, subtypecurrent);
 
            bool access = false;
@@ -3081,7 +3070,6 @@ public class infoBattle : MonoBehaviour
            bool resultUpgradeSkill = infoUpgradeSkills != null && infoUpgradeSkills.Length > 0;
            int levelTurret = infoUpgradeTurrets != null ? infoUpgradeTurrets.Length : 0;
            int levelSkill = infoUpgradeSkills != null ? infoUpgradeSkills.Length : 0;
-           int currentenergy = currentEnergy;
            var radial = GUIBattle.use.buttonRadialMenu;
 
            if (resultUpgradeTurret)
@@ -3100,7 +3088,7 @@ public class infoBattle : MonoBehaviour
                    radial[4].Show = true;
                    int cost1 = infoUpgradeTurrets[1].cost;
                    radial[4].updateInfo(!access1, cost1, cost1.ToString(), !access1);
-                   access = access1 && currentenergy >= cost1;
+                   access = access1 && currentEnergy >= cost1;
                    radial[4].Active(access, kef, !access1, false);
                    radial[3].pos = Turret_leftPosButtonRadialMenu;
                    radial[4].pos = Turret_rightPosButtonRadialMenu;
@@ -3114,7 +3102,7 @@ public class infoBattle : MonoBehaviour
                radial[3].Show = true;
                int cost0 = infoUpgradeTurrets[0].cost;
                radial[3].updateInfo(!access0, cost0, cost0.ToString(), !access0);
-               access = access0 && currentenergy >= cost0;
+               access = access0 && currentEnergy >= cost0;
                radial[3].Active(access, kef, !access0, false);
            }
            else
@@ -3145,7 +3133,7 @@ public class infoBattle : MonoBehaviour
                        button.Show = true;
                        int skillCost = infoUpgradeSkills[i].cost;
                        button.updateInfo(!allowed, skillCost, skillCost.ToString(), !allowed);
-                       access = allowed && currentenergy >= skillCost;
+                       access = allowed && currentEnergy >= skillCost;
                        button.Active(access, kef, !allowed, false);
                        button.pos = skillPositions[i];
                        button.myText.enabled = allowed && skillCost > 0;
@@ -3165,7 +3153,7 @@ public class infoBattle : MonoBehaviour
                    radial[5].Show = true;
                    int skillCost = infoUpgradeSkills[0].cost;
                    radial[5].updateInfo(!allowed, skillCost, skillCost.ToString(), !allowed);
-                   access = allowed && currentenergy >= skillCost;
+                   access = allowed && currentEnergy >= skillCost;
                    radial[5].Active(access, kef, !allowed, false);
                    radial[5].myText.enabled = allowed && skillCost > 0;
                    radial[5].myCol.enabled = true;
@@ -3192,8 +3180,7 @@ public class infoBattle : MonoBehaviour
 	    /// </summary>
 	    public static int CostTurret(Turret.listTurret typeTurret)
        {
-           string _typeCost = typeTurret.ToString();
-           Turret.listSubTypeTurret typeEffect = (Turret.listSubTypeTurret)System.Enum.Parse(typeof(Turret.listSubTypeTurret), _typeCost);
+           Turret.listSubTypeTurret typeEffect = (Turret.listSubTypeTurret)System.Enum.Parse(typeof(Turret.listSubTypeTurret), typeTurret.ToString());
            if (System.Enum.IsDefined(typeof(Turret.listSubTypeTurret), typeEffect))
            {
                int index = (int)typeEffect;
