@@ -379,28 +379,24 @@ public class infoBattle : MonoBehaviour
 	/// </summary>
 	public static void DamageAll(Vector3 pos, float damage, float radius, TypeImpactInBattle impact)
 	{
-		var current2 = Battle.NearnessAllMonsters(pos, radius);
-            if (current2!=null)
+		var monsters = Battle.NearnessAllMonsters(pos, radius);
+            if (monsters!=null)
             {
-                var sum = current2.Length;
-
-                for(int i = 0; i < sum; i++)
+                for(int i = 0; i < monsters.Length; i++)
                 {
-                    current2[i].Damage(impact, new damageInfo(damage, false));
+                    monsters[i].Damage(impact, new damageInfo(damage, false));
                 }
             }
 		
-		var current = Battle.FindAllTurretUnit(pos, radius);
-		if (current != null)
+		var units = Battle.FindAllTurretUnit(pos, radius);
+		if (units != null)
         {
-            var sum = current.Length;
-
-            for(int i = 0; i < sum; i++)
+            for(int i = 0; i < units.Length; i++)
             {
-                current[i].Damage(damage, impact);
+                units[i].Damage(damage, impact);
                 // A turret unit is killed here once its health is at or below 0.1 after the hit,
                 // rather than only at exactly zero.
-                if (current[i].health <= 0.1f) { current[i].Dead();}
+                if (units[i].health <= 0.1f) { units[i].Dead();}
             }
         }
 
@@ -515,17 +511,17 @@ public class infoBattle : MonoBehaviour
 			case mTooltip.typeMain.DragonSkillActive:
 				// Cooldown of the active dragon skill button, read at hover time so the tooltip
 				// matches the button.
-				var v0=GUIBattle.use.buttonsMainPanelBattle[6].timeCoolDown;
+				var coolDown=GUIBattle.use.buttonsMainPanelBattle[6].timeCoolDown;
 				switch(id)
 				{
 					case "Bt_12":
-					return new mTooltip.InfoWriteIn(267, 268, 204, "25", 247, "410", 238, v0+" s");
+					return new mTooltip.InfoWriteIn(267, 268, 204, "25", 247, "410", 238, coolDown+" s");
 					
 					case "Bt_25":
-					return new mTooltip.InfoWriteIn(273, 274, 204, "95", 269, "25% на 3.5 s",238,v0+" s");
+					return new mTooltip.InfoWriteIn(273, 274, 204, "95", 269, "25% на 3.5 s",238,coolDown+" s");
 					
 					case "Bt_27":
-					return new mTooltip.InfoWriteIn(272, 271, 204, "1.5 / s", 270, "7 s", 238, v0+" s");
+					return new mTooltip.InfoWriteIn(272, 271, 204, "1.5 / s", 270, "7 s", 238, coolDown+" s");
 				}
 				break;
 			case mTooltip.typeMain.TurretSkillUpgrade:
@@ -1288,9 +1284,9 @@ public class infoBattle : MonoBehaviour
            }
            yield return null;
 
-           GameObject effect1 = Instantiate(finishEffect, toPos, Quaternion.identity) as GameObject;
-           Battle.addRemove = effect1;
-           Destroy(effect1, 7f);
+           GameObject destroyEffect = Instantiate(finishEffect, toPos, Quaternion.identity) as GameObject;
+           Battle.addRemove = destroyEffect;
+           Destroy(destroyEffect, 7f);
            yield return null;
 
            // Shakes the camera, then removes the flying effect and disables the teleport's parent
@@ -1651,8 +1647,8 @@ public class infoBattle : MonoBehaviour
                count++;
                if (count % 3 == 0)
                {
-                   float of = UnityEngine.Random.Range(-amplituda, amplituda);
-                   Vector3 shakeVector = UnityEngine.Random.Range(0, 2) == 0 ? Vector3.right * of : Vector3.forward * of;
+                   float shift = UnityEngine.Random.Range(-amplituda, amplituda);
+                   Vector3 shakeVector = UnityEngine.Random.Range(0, 2) == 0 ? Vector3.right * shift : Vector3.forward * shift;
                    myTrans.position += shakeVector;
                }
                yield return null;
@@ -1670,17 +1666,17 @@ public class infoBattle : MonoBehaviour
        {
            set
            {
-               int value2 = Mathf.FloorToInt(value);
-               playedSeconds = value2;
-               int t3 = value2 / 3600;
-               int t2 = value2 / 60 % 60;
-               int t1 = value2 % 60;
-               string first = t3 > 9 ? t3 + "" : "0" + t3;
-               string second = t2 > 9 ? t2 + "" : "0" + t2;
-               string third = t1 > 9 ? t1 + "" : "0" + t1;
+               int totalSeconds = Mathf.FloorToInt(value);
+               playedSeconds = totalSeconds;
+               int hours = totalSeconds / 3600;
+               int minutes = totalSeconds / 60 % 60;
+               int seconds = totalSeconds % 60;
+               string textHours = hours > 9 ? hours + "" : "0" + hours;
+               string textMinutes = minutes > 9 ? minutes + "" : "0" + minutes;
+               string textSeconds = seconds > 9 ? seconds + "" : "0" + seconds;
 
-               playedMinutes = value2 / 60;
-			   GUIBattle.use.txtTime.text= first+ ":"+second+":"+third;
+               playedMinutes = totalSeconds / 60;
+			   GUIBattle.use.txtTime.text= textHours+ ":"+textMinutes+":"+textSeconds;
            }
        }
 	   
@@ -1742,10 +1738,10 @@ public class infoBattle : MonoBehaviour
 			   
                // Ammunition is a toggle rather than a one-shot: it only switches auto-use, and
                // canAccessSoulShots then spends it.
-               var input=GUIBattle.use.buttonsMainPanelBattle[8];
-               input.isActive = !input.isActive;
+               var button=GUIBattle.use.buttonsMainPanelBattle[8];
+               button.isActive = !button.isActive;
 
-               AresSpeak.ShowMessage(LangXML.Label(input.isActive ? 51 : 52, "Изменено состояние использования боеприпасов"));
+               AresSpeak.ShowMessage(LangXML.Label(button.isActive ? 51 : 52, "Изменено состояние использования боеприпасов"));
                SoundManager.PlayOneShot("GUISoundsBattle", "Ammunition");
            }
            else if (indexButton == 14)
@@ -1807,15 +1803,15 @@ public class infoBattle : MonoBehaviour
        {
            get
            {
-               var input=GUIBattle.use.buttonsMainPanelBattle[8];
-               if (input.isActive && input.value > 0 && !input.isBlocked)
+               var button=GUIBattle.use.buttonsMainPanelBattle[8];
+               if (button.isActive && button.value > 0 && !button.isBlocked)
                {
-                   input.ActiveNotBlocked = false;
-                   input.value--;
+                   button.ActiveNotBlocked = false;
+                   button.value--;
                    countAmmunition--;
                    ButtonStartCouldDown(3);
                    GUIBattle.use.effectSoulUse.Emit(1);
-                   input.isBlocked = true;
+                   button.isBlocked = true;
                    return true;
                }
                return false;
@@ -1952,7 +1948,7 @@ public class infoBattle : MonoBehaviour
                    Turret.typeInstant = Turret.listTurret.None;
                }
            }
-           int indexchage = -1;
+           int indexHighlight = -1;
            
 		   
            if (indexButton == 11)
@@ -1969,7 +1965,7 @@ public class infoBattle : MonoBehaviour
                        timeSetActive = Time.realtimeSinceStartup + 1f;
                        skillSet = true;
                        accessSkill = true;
-                       indexchage = 5;
+                       indexHighlight = 5;
                    }
                    else
                    {
@@ -1992,7 +1988,7 @@ public class infoBattle : MonoBehaviour
                        timeSetActive = Time.realtimeSinceStartup + 1f;
                        skillSet = true;
                        accessSkill = true;
-                       indexchage = 6;
+                       indexHighlight = 6;
                    }
                    else
                    {
@@ -2015,7 +2011,7 @@ public class infoBattle : MonoBehaviour
                        timeSetActive = Time.realtimeSinceStartup + 1f;
                        skillSet = true;
                        accessSkill = true;
-                       indexchage = 6;
+                       indexHighlight = 6;
                    }
                    else
                    {
@@ -2038,7 +2034,7 @@ public class infoBattle : MonoBehaviour
                        timeSetActive = Time.realtimeSinceStartup + 1f;
                        skillSet = true;
                        accessSkill = true;
-                       indexchage = 6;
+                       indexHighlight = 6;
                    }
                    else
                    {
@@ -2061,7 +2057,7 @@ public class infoBattle : MonoBehaviour
                        timeSetActive = Time.realtimeSinceStartup + 1f;
                        skillSet = true;
                        accessSkill = true;
-                       indexchage = 6;
+                       indexHighlight = 6;
                    }
                    else
                    {
@@ -2072,10 +2068,10 @@ public class infoBattle : MonoBehaviour
                else { mControl.SetCursor = listCursor.Main; }
            }
 
-           // indexchage picks which panel button gets highlighted for the chosen skill.
-           if (indexchage > -1)
+           // indexHighlight picks which panel button gets highlighted for the chosen skill.
+           if (indexHighlight > -1)
            {
-               use.ChangeBackgroundButtonDownPanel(false, indexchage);
+               use.ChangeBackgroundButtonDownPanel(false, indexHighlight);
            }
            // Exit handling follows whether a skill is now being placed.
            sWin.panelExit = accessSkill;
@@ -2224,14 +2220,14 @@ public class infoBattle : MonoBehaviour
 	    public static void AddCountConsumable(int index, int count)
        {
 		   
-           infoButtonStruct input = GUIBattle.use.buttonsMainPanelBattle[index];
+           infoButtonStruct button = GUIBattle.use.buttonsMainPanelBattle[index];
            SoundManager.PlayOneShot("GUISoundsBattle", "GetConsumables");
            
-		   input.value += count;
+		   button.value += count;
 		   
-           if (input.value > 0 && !input.isBlocked)
+           if (button.value > 0 && !button.isBlocked)
            {
-               input.Active(true);
+               button.Active(true);
            }
        }
 	   
@@ -2378,11 +2374,11 @@ public class infoBattle : MonoBehaviour
 	   /// </summary>
 	   public static void ReturnEnergyPotion()
        {
-           int c = consumables.EnergyPotion.Energy * 4;
-           if (energy >= c)
+           int price = consumables.EnergyPotion.Energy * 4;
+           if (energy >= price)
            {
                AddCountConsumable(11, 1);
-               energy -= c;
+               energy -= price;
                countEnergyPotion++;
            }
        }
@@ -2390,16 +2386,16 @@ public class infoBattle : MonoBehaviour
        {
            get
            {
-			   var v1=GUIBattle.use.buttonsMainPanelBattle[10];
-               return !v1.isBlocked && v1.value > 0;
+			   var button=GUIBattle.use.buttonsMainPanelBattle[10];
+               return !button.isBlocked && button.value > 0;
            }
        }
        public static bool isAccessConsumableElemental
        {
            get
            {
-			   var v1=GUIBattle.use.buttonsMainPanelBattle[12];
-               return !v1.isBlocked && v1.value > 0;
+			   var button=GUIBattle.use.buttonsMainPanelBattle[12];
+               return !button.isBlocked && button.value > 0;
            }
        }
        public static bool isAccessConsumableSoulShot { get { return GUIBattle.use.buttonsMainPanelBattle[8].value > 0; } }
@@ -2408,16 +2404,16 @@ public class infoBattle : MonoBehaviour
        {
            get
            {
-			   var v1=GUIBattle.use.buttonsMainPanelBattle[9];
-               return !v1.isBlocked && v1.value > 0;
+			   var button=GUIBattle.use.buttonsMainPanelBattle[9];
+               return !button.isBlocked && button.value > 0;
            }
        }
        public static bool isAccessConsumableEnergy
        {
            get
            {
-			   var v1=GUIBattle.use.buttonsMainPanelBattle[11];
-               return !v1.isBlocked && v1.value > 0;
+			   var button=GUIBattle.use.buttonsMainPanelBattle[11];
+               return !button.isBlocked && button.value > 0;
            }
        }
 	   
@@ -2656,19 +2652,19 @@ public class infoBattle : MonoBehaviour
            // The potion buy-back button is considered only after 5 played minutes.
            if(playedMinutes<5){return;}
 
-           bool access2 = currentenergy>=consumablesInfo.EnergyPotion.Energy*4;
+           bool access = currentenergy>=consumablesInfo.EnergyPotion.Energy*4;
 
-		  var this_button=GUIBattle.use.butRetEnergyPotion;
+		  var button=GUIBattle.use.butRetEnergyPotion;
 		  
-           if (access2 && !this_button.active)
+           if (access && !button.active)
            {
                // It appears only during play but can be hidden at any time.
                if (Battle.isPlay) 
-			   {this_button.SetActiveRecursively(true);}
+			   {button.SetActiveRecursively(true);}
            }
-           else if (!access2 && this_button.active)
+           else if (!access && button.active)
            {
-               this_button.SetActiveRecursively(false);
+               button.SetActiveRecursively(false);
            }
 		  
            
@@ -3048,9 +3044,9 @@ public class infoBattle : MonoBehaviour
        {
            get
            {
-               var hide_pos = Hide_posButtonRadialMenu;
-               hide_pos.x -= UnityEngine.Random.Range(10, 500);
-               return hide_pos;
+               var hidePos = Hide_posButtonRadialMenu;
+               hidePos.x -= UnityEngine.Random.Range(10, 500);
+               return hidePos;
            }
        }
 
@@ -3220,12 +3216,12 @@ public class infoBattle : MonoBehaviour
                {
                    debug = false;
                    int index = (int)typeSetting;
-                   int lenght = settingsUnitTurret != null ? settingsUnitTurret.Length : 0;
-                   if (lenght == 0)
+                   int length = settingsUnitTurret != null ? settingsUnitTurret.Length : 0;
+                   if (length == 0)
                    {
                        settingsUnitTurret = new infoActiveObjectsSettings.UnitTurret[0];
                    }
-                   if (index >= lenght)
+                   if (index >= length)
                    {
                        System.Array.Resize<infoActiveObjectsSettings.UnitTurret>(ref settingsUnitTurret, index + 1);
                    }
@@ -3258,12 +3254,12 @@ public class infoBattle : MonoBehaviour
                {
                    debug = false;
                    int index = (int)typeSetting;
-                   int lenght = settings != null ? settings.Length : 0;
-                   if (lenght == 0)
+                   int length = settings != null ? settings.Length : 0;
+                   if (length == 0)
                    {
                        settings = new infoActiveObjectsSettings.Turret[0];
                    }
-                   if (index >= lenght)
+                   if (index >= length)
                    {
                        System.Array.Resize<infoActiveObjectsSettings.Turret>(ref settings, index + 1);
                    }
