@@ -273,7 +273,7 @@ public class infoBattle : MonoBehaviour
 		   timeShow = 0;
 		   int _startEnergy = fromInfo.startCountEnergy;
 		   
-		   showMessage_1 = false;
+		   showMessageLowHealth = false;
 		   
 		    damageFTE=  0;
 		   countFlameScroll =  0;
@@ -1453,7 +1453,7 @@ public class infoBattle : MonoBehaviour
 	   
 	   private static int currentDamageFTE = 0;
 	public static bool breakCoroutine = false;
-    private static bool showMessage_1 = false;	
+    private static bool showMessageLowHealth = false;	
 	
 	/// <summary>
 	/// Only the wave count is used; startEnergy and _maxHealthFTE are ignored.
@@ -1490,9 +1490,9 @@ public class infoBattle : MonoBehaviour
 
                // The low-health hint shows once per battle, when remaining health first drops
                // under 15. UpdateInfoBattle re-arms it.
-               if (!showMessage_1 && balanceHealthPrincess < 15)
+               if (!showMessageLowHealth && balanceHealthPrincess < 15)
                {
-                   showMessage_1 = true;
+                   showMessageLowHealth = true;
                    AresSpeak.ShowMessage(LangXML.Label(214, "Не забывайте использовать расходные материаллы чтобы улучшить оборону. Активируйте боеприпасы."));
                }
 			   GUIBattle.use.healthFinishTargetEnemy.text= balanceHealthPrincess.ToString();
@@ -3064,8 +3064,8 @@ public class infoBattle : MonoBehaviour
            float kef = 1f;
            bool resultUpgradeTurret = infoUpgradeTurrets != null && infoUpgradeTurrets.Length > 0;
            bool resultUpgradeSkill = infoUpgradeSkills != null && infoUpgradeSkills.Length > 0;
-           int levelTurret = infoUpgradeTurrets != null ? infoUpgradeTurrets.Length : 0;
-           int levelSkill = infoUpgradeSkills != null ? infoUpgradeSkills.Length : 0;
+           int countUpgradesTurret = infoUpgradeTurrets != null ? infoUpgradeTurrets.Length : 0;
+           int countUpgradesSkill = infoUpgradeSkills != null ? infoUpgradeSkills.Length : 0;
            var radial = GUIBattle.use.buttonRadialMenu;
 
            if (resultUpgradeTurret)
@@ -3076,7 +3076,7 @@ public class infoBattle : MonoBehaviour
 
                // Two upgrades sit left and right. A single one is centred only when there are no
                // skill buttons to share the space.
-               if (levelTurret == 2)
+               if (countUpgradesTurret == 2)
                {
                    bool access1 = Battle.current.allowedUpgradeTurret[(int)GetSubTypeTurret(infoUpgradeTurrets[1].name)].allowed;
                    infoUpgradeTurrets[1].allowUpgrade = access1;
@@ -3091,7 +3091,7 @@ public class infoBattle : MonoBehaviour
                }
                else
                {
-                   radial[3].pos = levelSkill == 0 ? Button_centrPosRadialMenu : Turret_leftPosButtonRadialMenu;
+                   radial[3].pos = countUpgradesSkill == 0 ? Button_centrPosRadialMenu : Turret_leftPosButtonRadialMenu;
                    radial[4].Hide(randHidePosRadMenuTurret);
                }
 
@@ -3111,7 +3111,7 @@ public class infoBattle : MonoBehaviour
            {
                // Only layouts of 3 or 1 skills are handled. skillPositions pairs each array slot
                // with left, right and centre.
-               if (levelSkill == 3)
+               if (countUpgradesSkill == 3)
                {
                    Vector3[] skillPositions = { Skill_leftPosButtonRadialMenu, Skill_rightPosButtonRadialMenu, Button_centrPosRadialMenu };
                    for (int i = 0; i < 3; i++)
@@ -3136,7 +3136,7 @@ public class infoBattle : MonoBehaviour
                        button.myCol.enabled = true;
                    }
                }
-               else if (levelSkill == 1)
+               else if (countUpgradesSkill == 1)
                {
                    bool allowed = mSkills.isAllowed(infoUpgradeSkills[0].name);
                    infoUpgradeSkills[0].allowUpgrade = allowed;
